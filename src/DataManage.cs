@@ -1052,6 +1052,26 @@ namespace CMN_DataManage
 
         #endregion [Member Value] DataContext
 
+        #region [Property] DataContext
+
+        /// <summary>
+        /// Data context that every add and delete path keeps in step, inside the lock; null, the
+        /// default, leaves it out.
+        /// </summary>
+        public IDataContext DataContext
+        {
+            get
+            {
+                return m_IDataContext;
+            }
+            set
+            {
+                m_IDataContext = value;
+            }
+        }
+
+        #endregion [Property] DataContext
+
         #endregion 介面實作
     }
 }
