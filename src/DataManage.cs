@@ -163,13 +163,13 @@ namespace CMN_DataManage
                 // Duplicates are allowed: adding the same item twice stores it twice and calls
                 // Attach on it again.
                 DataList.Add(objData);
-                ISubject obServerData = objData as ISubject;
+                ISubject subjData = objData as ISubject;
 
                 // Subscribing to the item routes its own notifications to Update; items that are
                 // not ISubject are stored but never observed.
-                if (null != obServerData)
+                if (null != subjData)
                 {
-                    obServerData.Attach(this);
+                    subjData.Attach(this);
                 }
 
                 /// 更新TimeStamp
@@ -209,11 +209,11 @@ namespace CMN_DataManage
             lock (m_ObjSync)
             {
                 DataList.Add(objData);
-                ISubject obServerData = objData as ISubject;
+                ISubject subjData = objData as ISubject;
 
-                if (null != obServerData)
+                if (null != subjData)
                 {
-                    obServerData.Attach(this);
+                    subjData.Attach(this);
                 }
 
                 /// 更新TimeStamp
@@ -248,11 +248,11 @@ namespace CMN_DataManage
                 // way.
                 DataList.Remove(objData);
 
-                ISubject obServerData = objData as ISubject;
+                ISubject subjData = objData as ISubject;
 
-                if (null != obServerData)
+                if (null != subjData)
                 {
-                    obServerData.Detach(this);
+                    subjData.Detach(this);
                 }
 
                 this.m_TimeStamp.Modify();
@@ -767,11 +767,11 @@ namespace CMN_DataManage
             lock (m_ObjSync)
             {
                 DataList.Add(objData);
-                ISubject obServerData = objData as ISubject;
+                ISubject subjData = objData as ISubject;
 
-                if (null != obServerData)
+                if (null != subjData)
                 {
-                    obServerData.Attach(this);
+                    subjData.Attach(this);
                 }
 
                 /// 更新TimeStamp
@@ -797,11 +797,11 @@ namespace CMN_DataManage
             {
                 this.DataList.Remove(objData);
 
-                ISubject obServerData = objData as ISubject;
+                ISubject subjData = objData as ISubject;
 
-                if (null != obServerData)
+                if (null != subjData)
                 {
-                    obServerData.Detach(this);
+                    subjData.Detach(this);
                 }
 
                 this.m_TimeStamp.Modify();
@@ -972,11 +972,11 @@ namespace CMN_DataManage
                 // index may be 0..Count; Current and EditObject are not changed and no message is
                 // sent.
                 DataList.Insert(index, objData);
-                ISubject obServerData = objData as ISubject;
+                ISubject subjData = objData as ISubject;
 
-                if (null != obServerData)
+                if (null != subjData)
                 {
-                    obServerData.Attach(this);
+                    subjData.Attach(this);
                 }
 
                 /// 更新TimeStamp
